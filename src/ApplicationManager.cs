@@ -161,6 +161,21 @@ public class ApplicationManager : Singleton<ApplicationManager>
         }
 
         App.GameControl.SetFaceBookData();
+
+        // The app opens on the menu.
+        m_StateManager.Change(STATE.MENU);
+    }
+
+    /// <summary>
+    /// Makes a web view showing the address; the page's messages go to the callback.
+    /// </summary>
+    public WebViewObject CreateWebView(string url, System.Action<string> callback, bool visible)
+    {
+        WebViewObject wWebView = new GameObject("WebViewObject").AddComponent<WebViewObject>();
+        wWebView.Init(callback);
+        wWebView.LoadURL(url);
+        wWebView.SetVisibility(visible);
+        return wWebView;
     }
 
     private void OnApplicationQuit()

@@ -149,6 +149,12 @@ public class FloorFactory : Singleton<FloorFactory>
                     {
                         z.SendMessage("CreateEnemy", f.EnemyRate);
                     }
+                    z.SendMessage("CreateGold", f.GoldRate);
+                    // Each time the pattern starts over, its first row gets a cage.
+                    if (Current == 1 && f == fg.floorInfo[0] && FloorCount > 1)
+                    {
+                        z.SendMessage("CreateOri");
+                    }
 
                     if (f == fi || f == fi2 || f == fi3)
                     {

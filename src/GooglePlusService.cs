@@ -29,7 +29,7 @@ public class GooglePlusService : Singleton<GooglePlusService>
 	public void UnlockAchievement (string achieve_id, System.Action<AchievementStatus> callback)
 	{
 		native.CallStatic( "unlockAchievementImmediate", achieve_id );
-		GooglePlusReceiver.GetInstance().RegistUnLockAchievementCalback(callback);
+		GameCenterReceiver.GetInstance().RegistUnLockAchievementCalback(callback);
 	}
 
 	public void Login (System.Action<bool> callback)
@@ -37,12 +37,12 @@ public class GooglePlusService : Singleton<GooglePlusService>
 		native.CallStatic( "login" );
 		// The wrapper unregisters itself after the first result, so a login callback fires only
 		// once.
-		GooglePlusReceiver.GetInstance().RegistLoginCalback( (success) => {
+		GameCenterReceiver.GetInstance().RegisterAuthenticateCallback( (success) => {
 			// A null callback is allowed; the wrapper still runs and clears the registration.
 			if (callback != null) {
 				callback(success);
 			}
-			GooglePlusReceiver.GetInstance().RegistLoginCalback(null);
+			GameCenterReceiver.GetInstance().RegisterAuthenticateCallback(null);
 		} );
 	}
 

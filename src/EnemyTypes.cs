@@ -1,0 +1,8 @@
+/// <summary>
+/// 敵の種類
+/// </summary>
+public enum EnemyTypes
+{
+    Pac,
+    Wizard
+}
