@@ -3,6 +3,6 @@
 /// </summary>
 public class AchievementStatus
 {
-    public string id;
-    public bool unlocked;
+	public string id;
+	public bool unlocked;
 }

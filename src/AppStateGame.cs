@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 public class AppStateGame : State<ApplicationManager>
 {
-    public override void OnEnter()
-    {
-        // Opening wakes GameUI the first time, which sets GameUI.Instance for the game start.
-        App.UI.GameUI.Open();
-        App.GameControl.GameStart();
-    }
+	public override void OnEnter()
+	{
+		// Opening wakes GameUI the first time, which sets GameUI.Instance for the game start.
+		App.UI.GameUI.Open();
+		App.GameControl.GameStart();
+	}
 
-    public override void OnExit()
-    {
-        App.UI.GameUI.Close();
-    }
+	public override void OnExit()
+	{
+		App.UI.GameUI.Close();
+	}
 }

@@ -6,45 +6,45 @@ using UnityEngine;
 /// </summary>
 public class AppStateMenu : State<ApplicationManager>
 {
-    public override void OnEnter()
-    {
-        App.UI.Menu.Open();
-    }
+	public override void OnEnter()
+	{
+		App.UI.Menu.Open();
+	}
 
-    public override void OnExit()
-    {
-        App.UI.Menu.Close();
-    }
+	public override void OnExit()
+	{
+		App.UI.Menu.Close();
+	}
 
-    /// <summary>
-    /// スタートボタン
-    /// </summary>
-    public void OnPushStart()
-    {
-        App.State.Change(ApplicationManager.STATE.GAME);
-    }
+	/// <summary>
+	/// スタートボタン
+	/// </summary>
+	public void OnPushStart()
+	{
+		App.State.Change(ApplicationManager.STATE.GAME);
+	}
 
-    /// <summary>
-    /// ランキングボタン
-    /// </summary>
-    public void OnPushRanking()
-    {
-        App.State.Change(ApplicationManager.STATE.RANKING);
-    }
+	/// <summary>
+	/// ランキングボタン
+	/// </summary>
+	public void OnPushRanking()
+	{
+		App.State.Change(ApplicationManager.STATE.RANKING);
+	}
 
-    /// <summary>
-    /// 占いボタン
-    /// </summary>
-    public void OnPushFortuneTelling()
-    {
-        App.State.Change(ApplicationManager.STATE.FORTUNETELLING);
-    }
+	/// <summary>
+	/// 占いボタン
+	/// </summary>
+	public void OnPushFortuneTelling()
+	{
+		App.State.Change(ApplicationManager.STATE.FORTUNETELLING);
+	}
 
-    /// <summary>
-    /// Back button of the ranking and fortune panels: back to this menu.
-    /// </summary>
-    public void OnPushBack()
-    {
-        App.State.Change(ApplicationManager.STATE.MENU);
-    }
+	/// <summary>
+	/// Back button of the ranking and fortune panels: back to this menu.
+	/// </summary>
+	public void OnPushBack()
+	{
+		App.State.Change(ApplicationManager.STATE.MENU);
+	}
 }

@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class AppStateRanking : State<ApplicationManager>
 {
-    public override void OnEnter()
-    {
-        App.UI.Ranking.Open();
-        App.Ranking.Send();
-    }
+	public override void OnEnter()
+	{
+		App.UI.Ranking.Open();
+		App.Ranking.Send();
+	}
 
-    public override void OnExit()
-    {
-        App.UI.Ranking.Close();
-    }
+	public override void OnExit()
+	{
+		App.UI.Ranking.Close();
+	}
 }

@@ -4,15 +4,15 @@
 [System.Serializable]
 public class ClassList
 {
-    /// <summary>
-    /// One class: the highest score it covers and its name "CLASS_n"
-    /// </summary>
-    [System.Serializable]
-    public class ClassParam
-    {
-        public int Score;
-        public string ClassName;
-    }
+	/// <summary>
+	/// One class: the highest score it covers and its name "CLASS_n"
+	/// </summary>
+	[System.Serializable]
+	public class ClassParam
+	{
+		public int Score;
+		public string ClassName;
+	}
 
-    public ClassParam[] Param;
+	public ClassParam[] Param;
 }

@@ -3,6 +3,6 @@
 /// </summary>
 public enum EnemyTypes
 {
-    Pac,
-    Wizard
+	Pac,
+	Wizard
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public static class Facebook
 {
-    public static string LinkName;
-    public static string LinkURL;
-    public static string Description;
+	public static string LinkName;
+	public static string LinkURL;
+	public static string Description;
 }

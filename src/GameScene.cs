@@ -177,7 +177,7 @@ public static class GameScene
 		}
 
 		wFactory.EnemyPrefabs = new Enemy[3];
-		EnemyTypes[] wTypes = { EnemyTypes.Wizard, EnemyTypes.Pac, EnemyTypes.Wizard };
+		EnemyTypes[] wTypes = { EnemyTypes.Wizard, EnemyTypes.Wizard, EnemyTypes.Pac };
 		for (int i = 0; i < 3; i++) {
 			Enemy wEnemy = Add<Enemy>(Make("Enemy" + i, prefabs));
 			wEnemy.EnemyType = wTypes[i];

@@ -3,6 +3,6 @@
 /// </summary>
 public class GoogleAccount
 {
-    public string name;
-    public string type;
+	public string name;
+	public string type;
 }

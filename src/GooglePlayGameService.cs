@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class GooglePlayGameService : Singleton<GooglePlayGameService>
 {
-    /// <summary>
-    /// Unlocks the achievement once its progress reaches 100.
-    /// </summary>
-    public void UnlockAchievement(string id, float progress)
-    {
-        if (progress >= 100f) {
-            GooglePlusService.GetInstance().UnlockAchievement(id);
-        }
-    }
+	/// <summary>
+	/// Unlocks the achievement once its progress reaches 100.
+	/// </summary>
+	public void UnlockAchievement(string id, float progress)
+	{
+		if (progress >= 100f) {
+			GooglePlusService.GetInstance().UnlockAchievement(id);
+		}
+	}
 }

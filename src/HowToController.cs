@@ -5,24 +5,24 @@ using UnityEngine;
 /// </summary>
 public class HowToController : EX2D_GUIController
 {
-    /// <summary>
-    /// 閉じるボタンの通知先
-    /// </summary>
-    private GameObject m_CloseButtonCallbackTarget;
+	/// <summary>
+	/// 閉じるボタンの通知先
+	/// </summary>
+	private GameObject m_CloseButtonCallbackTarget;
 
-    /// <summary>
-    /// Sets the object that gets "OnPushCloseHowTo" when the close button is pushed.
-    /// </summary>
-    public void SetCloseButtonCallbackTarget(GameObject target)
-    {
-        m_CloseButtonCallbackTarget = target;
-    }
+	/// <summary>
+	/// Sets the object that gets "OnPushCloseHowTo" when the close button is pushed.
+	/// </summary>
+	public void SetCloseButtonCallbackTarget(GameObject target)
+	{
+		m_CloseButtonCallbackTarget = target;
+	}
 
-    /// <summary>
-    /// 閉じるボタン
-    /// </summary>
-    public void OnPushClose()
-    {
-        m_CloseButtonCallbackTarget.SendMessage("OnPushCloseHowTo");
-    }
+	/// <summary>
+	/// 閉じるボタン
+	/// </summary>
+	public void OnPushClose()
+	{
+		m_CloseButtonCallbackTarget.SendMessage("OnPushCloseHowTo");
+	}
 }

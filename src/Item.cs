@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Item : MonoBehaviour
 {
-    /// <summary>
-    /// 0: pickaxe, 1: shield, 2: bomb
-    /// </summary>
-    public int Type;
+	/// <summary>
+	/// 0: pickaxe, 1: shield, 2: bomb
+	/// </summary>
+	public int Type;
 }

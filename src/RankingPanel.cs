@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class RankingPanel : EX2D_GUIController
 {
-    /// <summary>
-    /// One line per ranking entry, best first
-    /// </summary>
-    public UILabel RankingList;
+	/// <summary>
+	/// One line per ranking entry, best first
+	/// </summary>
+	public UILabel RankingList;
 
-    /// <summary>
-    /// 自分のベスト
-    /// </summary>
-    public UILabel MyHighScore;
+	/// <summary>
+	/// 自分のベスト
+	/// </summary>
+	public UILabel MyHighScore;
 }

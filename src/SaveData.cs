@@ -6,27 +6,27 @@ using LitJson;
 /// </summary>
 public static class SaveData
 {
-    /// <summary>
-    /// PlayerPrefs key
-    /// </summary>
-    private static string Key {
-        get { return Property.SaveVersion() + "SaveData"; }
-    }
+	/// <summary>
+	/// PlayerPrefs key
+	/// </summary>
+	private static string Key {
+		get { return Property.SaveVersion() + "SaveData"; }
+	}
 
-    public static void Save<T>(T data)
-    {
-        PlayerPrefs.SetString(Key, JsonMapper.ToJson(data));
-        PlayerPrefs.Save();
-    }
+	public static void Save<T>(T data)
+	{
+		PlayerPrefs.SetString(Key, JsonMapper.ToJson(data));
+		PlayerPrefs.Save();
+	}
 
-    /// <summary>
-    /// The saved object, or default (null) where nothing is saved.
-    /// </summary>
-    public static T Load<T>()
-    {
-        if (!PlayerPrefs.HasKey(Key)) {
-            return default(T);
-        }
-        return JsonMapper.ToObject<T>(PlayerPrefs.GetString(Key));
-    }
+	/// <summary>
+	/// The saved object, or default (null) where nothing is saved.
+	/// </summary>
+	public static T Load<T>()
+	{
+		if (!PlayerPrefs.HasKey(Key)) {
+			return default(T);
+		}
+		return JsonMapper.ToObject<T>(PlayerPrefs.GetString(Key));
+	}
 }

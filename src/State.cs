@@ -5,37 +5,34 @@ using UnityEngine;
 /// </summary>
 public class State<T> : MonoBehaviour
 {
-    /// <summary>
-    /// ステートの持ち主
-    /// </summary>
-    private T m_Owner;
+	private T m_Owner;
 
-    /// <summary>
-    /// ステートの持ち主
-    /// </summary>
-    public T Owner {
-        get { return m_Owner; }
-        set { m_Owner = value; }
-    }
+	/// <summary>
+	/// ステートの持ち主
+	/// </summary>
+	public T Owner {
+		get { return m_Owner; }
+		set { m_Owner = value; }
+	}
 
-    /// <summary>
-    /// アプリケーションマネージャー
-    /// </summary>
-    protected static ApplicationManager App {
-        get { return ApplicationManager.GetInstance(); }
-    }
+	/// <summary>
+	/// アプリケーションマネージャー
+	/// </summary>
+	protected static ApplicationManager App {
+		get { return ApplicationManager.GetInstance(); }
+	}
 
-    /// <summary>
-    /// Runs when the state becomes current.
-    /// </summary>
-    public virtual void OnEnter()
-    {
-    }
+	/// <summary>
+	/// Runs when the state becomes current.
+	/// </summary>
+	public virtual void OnEnter()
+	{
+	}
 
-    /// <summary>
-    /// Runs when another state takes over.
-    /// </summary>
-    public virtual void OnExit()
-    {
-    }
+	/// <summary>
+	/// Runs when another state takes over.
+	/// </summary>
+	public virtual void OnExit()
+	{
+	}
 }

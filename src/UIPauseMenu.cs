@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class UIPauseMenu : EX2D_GUIController
 {
-    public override void OnEscape()
-    {
-        GameControllerBase.BaseInstance.ClosePauseMenu();
-    }
+	public override void OnEscape()
+	{
+		GameControllerBase.BaseInstance.ClosePauseMenu();
+	}
 }

@@ -5,23 +5,23 @@ using UnityEngine;
 /// </summary>
 public class UIResultClear : MonoBehaviour
 {
-    /// <summary>
-    /// ベストスコア
-    /// </summary>
-    public UILabel Best;
+	/// <summary>
+	/// ベストスコア
+	/// </summary>
+	public UILabel Best;
 
-    /// <summary>
-    /// スコア
-    /// </summary>
-    public UILabel Score;
+	/// <summary>
+	/// スコア
+	/// </summary>
+	public UILabel Score;
 
-    /// <summary>
-    /// 階層名
-    /// </summary>
-    public UILabel ClassName;
+	/// <summary>
+	/// 階層名
+	/// </summary>
+	public UILabel ClassName;
 
-    /// <summary>
-    /// New-best mark, shown only on a new best
-    /// </summary>
-    public GameObject NewRecord;
+	/// <summary>
+	/// New-best mark, shown only on a new best
+	/// </summary>
+	public GameObject NewRecord;
 }

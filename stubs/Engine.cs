@@ -70,8 +70,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            m_Objects.ToList().ForEach(g => g.m_Destroyed = true);
-            m_Objects.Clear();
+            m_Objects.ToList().ForEach(Kill);
             m_Pending.Clear();
             m_Coroutines.Clear();
             m_Triggers.Clear();
