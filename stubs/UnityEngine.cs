@@ -447,7 +447,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                     {
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
                     }
@@ -483,7 +483,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (value.GetType().IsSerializable)
+            if (value.GetType().IsDefined(typeof(SerializableAttribute)))
             {
                 object copy = Activator.CreateInstance(value.GetType(), true);
                 CopyFields(value, copy, typeof(object), map);

@@ -77,6 +77,7 @@ public class JobTests : GameTest
         Play();
         Until(() => Dwarf.rigidbody.velocity.y == 0);
         FloorFactory factory = FloorFactory.Instance;
+        Assert.NotNull(factory.GetComponentInChildren<Gold>());
         Drop(factory.Items[1]);
         Frames(1);
         Assert.True(Dwarf.IsSuper);
