@@ -79,11 +79,6 @@ namespace UnityEngine
             return Cloner.Clone(original, position);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null);
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
@@ -274,11 +269,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Engine.Invoke(this, methodName, value));
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.m_Coroutines.ForEach(c => c.m_Done |= c.m_Owner == this);
-        }
     }
 
     public class YieldInstruction
@@ -373,11 +363,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return m_Children[index];
-        }
-
-        public Transform Find(string childName)
-        {
-            return m_Children.FirstOrDefault(c => c.name == childName);
         }
 
         public IEnumerator GetEnumerator()

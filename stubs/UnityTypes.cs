@@ -35,9 +35,7 @@ namespace UnityEngine
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-        public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 back { get { return new Vector3(0, 0, -1); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -91,8 +89,6 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -106,9 +102,6 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) { return Math.Min(Math.Max(value, min), max); }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float Abs(float value) { return Math.Abs(value); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
     }
 
     public static class Random

@@ -119,8 +119,7 @@ public class iTween : MonoBehaviour
         if (kind == Kind.Value)
         {
             if (!(from is Color)) return (float)from + ((float)to - (float)from) * p;
-            Color a = (Color)from, b = (Color)to;
-            return new Color(a.r + (b.r - a.r) * p, a.g + (b.g - a.g) * p, a.b + (b.b - a.b) * p, a.a + (b.a - a.a) * p);
+            return Color.Lerp((Color)from, (Color)to, p);
         }
         Vector3 off;
         if (kind == Kind.Move) off = amount * p;
