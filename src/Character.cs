@@ -281,6 +281,7 @@ public class Character : Singleton<Character>
                 {
                     Vector3 v = ((BoxCollider)c.collider).size;
                     v.x -= 128;
+                    ((BoxCollider)c.collider).size = v;
                 }
             }
         }

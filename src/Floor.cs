@@ -44,7 +44,7 @@ public class Floor : MonoBehaviour
             Debug.Log(name + " index:" + index);
         }
         // Enemy kind depends on the floor count: type 0 before 40, then 30% type 0 and 70% type 2,
-        // and any of three after 80.
+        // and any of three from 80 on.
         int enemyType = 0;
         int count = FloorFactory.Instance.FloorCount;
         if(count < 40)
@@ -55,7 +55,7 @@ public class Floor : MonoBehaviour
         {
             enemyType = Random.Range(0, 100) < 30 ? 0 : 2;
         }
-        else if(count > 80)
+        else
         {
             enemyType = Random.Range(0, 3);
         }
