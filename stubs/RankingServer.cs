@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -17,6 +18,18 @@ public class RankingServer
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
         Task.Run(Serve);
+    }
+
+    /// <summary>
+    /// A loopback port that nothing listens on now.
+    /// </summary>
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     public void Stop()

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +12,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-    static readonly int Port = FreePort();
+    static readonly int Port = RankingServer.FreePort();
     static readonly RankingServer Server = new RankingServer(Port);
     protected readonly StringWriter Out = new StringWriter();
 
@@ -29,15 +27,6 @@ public abstract class GameTest
         Property.ApiUrl = "http://127.0.0.1:" + Port + "/";
         GameScene.Load();
         Frames(2);
-    }
-
-    protected static int FreePort()
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
     }
 
     protected static void Frames(int count)

@@ -159,7 +159,7 @@ public class RuleTests : GameTest
         Assert.False(App.Ranking.IsSendSuccess);
         Assert.Equal("", App.UI.Ranking.RankingList.text);
 
-        Property.ApiUrl = "http://127.0.0.1:" + FreePort() + "/";
+        Property.ApiUrl = "http://127.0.0.1:" + RankingServer.FreePort() + "/";
         Tap("back");
         Tap("ranking");
         Until(() => !GameController.RankingFlag);

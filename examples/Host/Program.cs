@@ -4,8 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 
 public static class Program
@@ -20,10 +18,7 @@ public static class Program
         string url = Environment.GetEnvironmentVariable("RANKING_URL");
         if (url == null)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = RankingServer.FreePort();
             new RankingServer(port);
             url = "http://127.0.0.1:" + port + "/";
         }
