@@ -186,7 +186,7 @@ public class GameController : GameControllerBase
 		// INIT is the in-play state; PressPause only pauses from INIT.
 		m_StateManager.Change(STATE.INIT);
 		GameRegion.SetActive(true);
-		Singleton<Character>.GetInstance().GameStart();
+		Character.GetInstance().GameStart();
 	}
 	
 	protected override void OnCompleteGameStartFadeIn ()
@@ -211,7 +211,7 @@ public class GameController : GameControllerBase
 		GameClear();
 		ChangeState(STATE.INIT);
 		GameRegion.SetActive(true);
-		Singleton<Character>.GetInstance().GameStart();
+		Character.GetInstance().GameStart();
 	}
 	
 	protected override void OnCompleteRetryFadeIn ()

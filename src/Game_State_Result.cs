@@ -72,58 +72,58 @@ public class Game_State_Result : State<GameController> {
 		// These thresholds use stored totals, not this game's score, so every tier already reached
 		// is requested again after each game.
 		if(CustomSaveData.save_field.resultCount >= 10){
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_RESULT_COUNT_10", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_RESULT_COUNT_10", 100f);
 		}
 		if(CustomSaveData.save_field.highScore >= 500){
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_500", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_500", 100f);
 		}
 		
 		if(CustomSaveData.save_field.highScore >= 200){
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_200", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_200", 100f);
 			if(GameController.EnemyFlag == false)
 			{
-				Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_NO_ENEMY_200", 100f);
+				GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_NO_ENEMY_200", 100f);
 			}
 		}
 		if(CustomSaveData.save_field.highScore >= 100){
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_100", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_100", 100f);
 			if(GameController.ThornFlag == false)
 			{
-				Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_NO_THORN_100", 100f);
+				GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_NO_THORN_100", 100f);
 			}
 		}
 		if(CustomSaveData.save_field.highScore >= 50){
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_50", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_HIGHSCORE_50", 100f);
 		}
 		//実績
 		if(GameController.BombCount >= 5)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_BOMB_5", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_BOMB_5", 100f);
 		}
 		if(GameController.BombCount >= 1)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_BOMB_1", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_BOMB_1", 100f);
 		}
 		if(GameController.TsuruhasiCount >= 5)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TSURUHASI_5", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TSURUHASI_5", 100f);
 		}
 		if(GameController.TsuruhasiCount >= 1)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TSURUHASI_1", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TSURUHASI_1", 100f);
 		}
 		
 		if(CustomSaveData.save_field.totalHighScore >= 5000)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TOTAL_5000", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TOTAL_5000", 100f);
 		}
 		if(CustomSaveData.save_field.totalHighScore >= 3000)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TOTAL_3000", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TOTAL_3000", 100f);
 		}
 		if(CustomSaveData.save_field.totalHighScore >= 1000)
 		{
-			Singleton<GooglePlayGameService>.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TOTAL_1000", 100f);
+			GooglePlayGameService.GetInstance().UnlockAchievement ("ACHIEVEMENT_ID_TOTAL_1000", 100f);
 		}
 		// The handle is kept so OnExit can stop this sound.
 		m_hSound = App.Sound.PlaySE("RESULT",-1.0f,0.0f,false);

@@ -55,20 +55,20 @@ public class Thorn : Singleton<Thorn> {
 
         // Pulls the ghost back to MaxDistance above the character so it never trails further
         // behind.
-        if (transform.position.y - Singleton<Character>.GetInstance ().transform.position.y > MaxDistance) {
-            transform.position = new Vector3 (transform.position.x, Singleton<Character>.GetInstance ().transform.position.y + MaxDistance, transform.position.z);
+        if (transform.position.y - Character.GetInstance().transform.position.y > MaxDistance) {
+            transform.position = new Vector3 (transform.position.x, Character.GetInstance().transform.position.y + MaxDistance, transform.position.z);
         } 
 
-        else if (transform.position.y - Singleton<Character>.GetInstance ().transform.position.y < DeadDistance) {
+        else if (transform.position.y - Character.GetInstance().transform.position.y < DeadDistance) {
             // While stunned, the return also skips the x-follow below, so the ghost holds still.
             if (Monzetsu) {
                 return;
             }
-            else if(Singleton<Character>.GetInstance().IsBomb) {
+            else if(Character.GetInstance().IsBomb) {
                 // Using the bomb clears IsBomb, so each bomb stuns once; BombCoroutine ends the
                 // stun after 5 seconds.
                 GameController.BombCount++;
-                Singleton<Character>.GetInstance().IsBomb = false;
+                Character.GetInstance().IsBomb = false;
                 Kemuri.SetActive(true);
                 Monzetsu = true;
 
@@ -76,7 +76,7 @@ public class Thorn : Singleton<Thorn> {
                 StartCoroutine ("BombCoroutine");
 
                 // Removes the first bomb icon under BombBag.
-                DestroyObject(Singleton<Character> .GetInstance().BombBag.GetChild (0).gameObject);
+                DestroyObject(Character.GetInstance().BombBag.GetChild (0).gameObject);
 
                 App.Sound.PlaySE ("SE_BOMB");
                 return;
@@ -89,10 +89,10 @@ public class Thorn : Singleton<Thorn> {
 
                 // Checks shadows from last to first; the first visible one is given up and the
                 // return prevents game over this step.
-                for (int i = Singleton<Character>.GetInstance ().Shadows.Length -1; i >= 0; i--) {
-                    if (Singleton<Character>.GetInstance ().Shadows [i].renderer.enabled) {
-                        Singleton<Character>.GetInstance ().Chanage (Singleton<Character>.GetInstance ().Shadows [i]);
-                        BackOff (Singleton<Character>.GetInstance ().Shadows [i]);
+                for (int i = Character.GetInstance().Shadows.Length -1; i >= 0; i--) {
+                    if (Character.GetInstance().Shadows [i].renderer.enabled) {
+                        Character.GetInstance().Chanage (Character.GetInstance().Shadows [i]);
+                        BackOff (Character.GetInstance().Shadows [i]);
                         return;
                     } 
                 }
@@ -100,9 +100,9 @@ public class Thorn : Singleton<Thorn> {
                 // Switching to WAIT first makes later steps return at the top, so GameOver runs
                 // once.
                 GameController.Instance.ChangeState (GameController.STATE.WAIT);
-                Singleton<Character>.GetInstance ().rigidbody.velocity = Vector3.zero;
-                Singleton<Character>.GetInstance ().collider.enabled = false;
-                Singleton<SmoothFlow>.GetInstance ().enabled = false;
+                Character.GetInstance().rigidbody.velocity = Vector3.zero;
+                Character.GetInstance().collider.enabled = false;
+                SmoothFlow.GetInstance().enabled = false;
 
                 GameOver ();
             }
@@ -110,21 +110,21 @@ public class Thorn : Singleton<Thorn> {
           
         } 
 
-        Vector3 pos = transform.transform.position;
+        Vector3 pos = transform.position;
         if (!Monzetsu) {
-            pos.x = Mathf.Lerp (pos.x, Singleton<Character>.GetInstance ().transform.position.x, Time.deltaTime * xSpeed);
+            pos.x = Mathf.Lerp (pos.x, Character.GetInstance().transform.position.x, Time.deltaTime * xSpeed);
         }
-        transform.transform.position = pos;
+        transform.position = pos;
 
     }
 
     public void GameOver() {
         Animation.Play("Warai");
         App.Sound.PlaySE ("SE_CAUGHT");
-        Singleton<Character>.GetInstance().collider.enabled = false;
-        Vector3 pos = Singleton<Character>.GetInstance().transform.position;
+        Character.GetInstance().collider.enabled = false;
+        Vector3 pos = Character.GetInstance().transform.position;
         pos.x = transform.position.x;
-        Singleton<Character>.GetInstance().transform.position = pos;
+        Character.GetInstance().transform.position = pos;
 
 
 
@@ -132,15 +132,15 @@ public class Thorn : Singleton<Thorn> {
         // Rises 800 over 4 seconds; the callback names must match the method names.
         iTween.MoveAdd(gameObject, iTween.Hash("y", 800,  "time", 4, "easetype", iTween.EaseType.linear, "onupdate", "OnMoveUpdate", "oncomplete", "OnMoveCompleted")); 
 
-        StartCoroutine (Scale (Singleton<Character> .GetInstance ().gameObject));
+        StartCoroutine (Scale (Character.GetInstance().gameObject));
 
 
     }
 
     public void OnMoveUpdate() {
-        Vector3 pos = Singleton<Character>.GetInstance().transform.position;
+        Vector3 pos = Character.GetInstance().transform.position;
         pos.y = transform.position.y - DeadDistance;
-        Singleton<Character>.GetInstance().transform.position = pos;
+        Character.GetInstance().transform.position = pos;
     } 
 
     public void OnMoveCompleted() {
@@ -222,9 +222,9 @@ public class Thorn : Singleton<Thorn> {
 
 
         // Re-enables the collider of only the last visible shadow whose collider is off.
-        for (int i = Singleton<Character>.GetInstance ().Shadows.Length - 1; i >= 0; i--) {
-            if (Singleton<Character>.GetInstance ().Shadows [i].renderer.enabled && !Singleton<Character>.GetInstance ().Shadows [i].collider.enabled) {
-                Singleton<Character>.GetInstance ().Shadows [i].collider.enabled = true;
+        for (int i = Character.GetInstance().Shadows.Length - 1; i >= 0; i--) {
+            if (Character.GetInstance().Shadows [i].renderer.enabled && !Character.GetInstance().Shadows [i].collider.enabled) {
+                Character.GetInstance().Shadows [i].collider.enabled = true;
                 break;
             } 
         }
