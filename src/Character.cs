@@ -306,7 +306,7 @@ public class Character : Singleton<Character>
     /// The dig item makes the collider a trigger for 4 seconds so floors are passed through and
     /// broken in OnTriggerEnter, then it eases MaxDistance 800, 600 and back to 400.
     /// </summary>
-    public System.Collections.IEnumerator SpeedCoroutine()
+    public IEnumerator SpeedCoroutine()
     {
         this.collider.isTrigger = true;
         Tsuruhashi.SetActive(true);
@@ -325,7 +325,7 @@ public class Character : Singleton<Character>
     /// <summary>
     /// Shield lasts 5 seconds; while IsSuper is set, enemies are knocked aside instead of stunning.
     /// </summary>
-    public System.Collections.IEnumerator TateCoroutine()
+    public IEnumerator TateCoroutine()
     {
         IsSuper = true;
         yield return new WaitForSeconds(5);

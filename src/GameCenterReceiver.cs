@@ -31,7 +31,7 @@ public class GameCenterReceiver : Singleton<GameCenterReceiver>
 		int num = 0;
 		// Text that fails to parse leaves num at 0, which is reported as failure.
 		int.TryParse(result, out num);
-		UnityEngine.Debug.Log("[GameCenterReceiver] onAuthenticateFinishedWithResult: " + result);
+		Debug.Log("[GameCenterReceiver] onAuthenticateFinishedWithResult: " + result);
 		if (this.mAuthenticateCallback != null)
 		{
 			this.mAuthenticateCallback(num != 0);

@@ -7,7 +7,7 @@ public class GooglePlusService : Singleton<GooglePlusService>
     protected override void Init()
     {
         native = new AndroidJavaClass("jp.brarovik.services.social.GooglePlusNative");
-        UnityEngine.Debug.Log("[GooglePlusNataive] Initialized");
+        Debug.Log("[GooglePlusNataive] Initialized");
     }
 
 	/// <summary>
