@@ -270,14 +270,14 @@ public class GameController : GameControllerBase
 		for( int ite=0; ite < m_ClassList.Param.Length; ++ite ) {
 			if( this.ClassList.Param[ite].Score >= score )
 			{
-				// "CLASS_3" maps to Game_msg 12 (3 + 9). A name whose remainder is not an integer
-				// makes int.Parse throw.
-				return App.UI.GetGameMessage((Message.Game_msg)(9+int.Parse(this.ClassList.Param[ite].ClassName.Replace("CLASS_",string.Empty))));
+				// "CLASS_3" maps to Game_msg CLASS_3 (CLASS_0 + 3). A name whose remainder is not an
+				// integer makes int.Parse throw.
+				return App.UI.GetGameMessage(Message.Game_msg.CLASS_0+int.Parse(this.ClassList.Param[ite].ClassName.Replace("CLASS_",string.Empty)));
 			}
 		}
 		
-		// A score above every threshold uses the last index, so 5 entries give Game_msg 13.
-		return App.UI.GetGameMessage((Message.Game_msg)(9+(m_ClassList.Param.Length-1)));
+		// A score above every threshold uses the last index, so 5 entries give Game_msg CLASS_4.
+		return App.UI.GetGameMessage(Message.Game_msg.CLASS_0+(m_ClassList.Param.Length-1));
 	}
 	
 	

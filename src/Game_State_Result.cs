@@ -35,7 +35,7 @@ public class Game_State_Result : State<GameController> {
 			// more. The review opens on the third such result, and reviewFlag then blocks it for
 			// good.
 			PlayerPrefs.SetInt("ResultCount" , PlayerPrefs.GetInt("ResultCount" , 0) + 1);
-			if(PlayerPrefs.GetInt("ResultCount" , 0) > 2){
+			if(PlayerPrefs.GetInt("ResultCount" , 0) > CustomSaveData.RESULT_COUNT_MAX){
 				Native.goReview();
 				CustomSaveData.save_field.reviewFlag = true;
 			}

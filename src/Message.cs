@@ -14,7 +14,7 @@ public static class Message
 		RESULT_SNS_01_MSG,
 		SNS_HASH_TAG,
 		UNIT,
-		// GameController.GetClassList reads "CLASS_n" as 9 + n
+		// GameController.GetClassList reads "CLASS_n" as CLASS_0 + n
 		CLASS_0 = 9,
 		CLASS_1,
 		CLASS_2,
